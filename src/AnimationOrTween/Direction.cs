@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// Signed values: Reverse is -1, Forward is 1 and Toggle is 0.
+	/// </summary>
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1
+	}
+}
