@@ -155,6 +155,7 @@ public class VehicleUI : MonoBehaviour
 		UIEventListener.Get(moreGameBtn).onClick += OnBtnClick;
 		UIEventListener.Get(sndOnBtn).onClick += OnBtnClick;
 		UIEventListener.Get(sndOffBtn).onClick += OnBtnClick;
+		UIEventListener.Get(closeBtn).onClick += OnBtnClick;
 
 		// An unset PlayerPrefs key reads as 0, so music and effects start off until a preference
 		// is saved.

@@ -104,6 +104,7 @@ public class rotateSteer : MonoBehaviour
 			this.wheelAngle = 0f;
 			this.wheelAngleScaledToOne = 0f;
 			this.doSteeringWidgetRotation();
+			this.vhCont.updateSteerWheel(this.wheelAngleScaledToOne);
 			this.isReset = true;
 		}
 	}
