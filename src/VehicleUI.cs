@@ -98,9 +98,8 @@ public class VehicleUI : MonoBehaviour
 			array = text.Split(separator);
 			Debug.Log(array.Length);
 		}
-		// num / 3 is integer division. For level 4, num = 120 and num2 = 40, so 1 to 40 seconds
-		// gives "1", 41 to 80 gives "2" and 81 to 120 gives "3". Above 120, or at zero or below,
-		// nothing matches and the slot is written empty.
+		// num / 3 is integer division. For level 4, num = 120 and num2 = 40, so up to 40 seconds
+		// gives "1", 41 to 80 gives "2" and above 80 gives "3".
 		int num = 150 - (GameConstant.levelNo - 1) * 10;
 		int num2 = Mathf.RoundToInt(num / 3);
 		string text2 = string.Empty;
@@ -108,7 +107,7 @@ public class VehicleUI : MonoBehaviour
 			text2 = "1";
 		} else if (num2 * 2 >= remTime && num2 < remTime) {
 			text2 = "2";
-		} else if (num2 * 3 >= remTime && num2 * 2 < remTime) {
+		} else if (num2 * 2 < remTime) {
 			text2 = "3";
 		}
 		string text3 = string.Empty;
@@ -343,7 +342,7 @@ public class VehicleUI : MonoBehaviour
 			GameConstant.wl1 = false;
 			GameConstant.wl2 = false;
 			GameConstant.wl3 = false;
-			GameConstant.wl3 = false;
+			GameConstant.wl4 = false;
 			postStarData(baseTime);
 			popUpLvlTxt.text = "Level " + GameConstant.levelNo + " Complete";
 			soundAcc.GetComponent<AudioSource>().enabled=false;

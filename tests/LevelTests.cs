@@ -193,12 +193,11 @@ public class LevelTests
 	}
 
 	/// <summary>
-	/// Level 2 has 289 s on its first shown tick; its bands are 1 to 46 s one star, to 92 two, to 138
-	/// three, and above that the slot is empty.
+	/// Level 2 has 289 s on its first shown tick; its bands are up to 46 s one star, to 92 two, and
+	/// above that three, a fast finish included.
 	/// </summary>
 	[Theory]
-	[InlineData("3|x|1||||||", 0, "3||1||||||")]
-	[InlineData("3|x|1||||||", 174, "3|3|1||||||")]
+	[InlineData("3|x|1||||||", 0, "3|3|1||||||")]
 	[InlineData("3|x|1||||||", 219, "3|2|1||||||")]
 	[InlineData("3|x|1||||||", 269, "3|1|1||||||")]
 	[InlineData("1", 0, "1")]
