@@ -133,9 +133,9 @@ public class VehicleUI : MonoBehaviour
 		GameConstant.moveDic = 1;
 		GameConstant.currentObj = 0;
 		if (PlayerPrefs.GetInt("gameMode") == 1) {
-			gearBtn.transform.localPosition = new Vector3(leftPivat.transform.localPosition.x + 150f, leftPivat.transform.localPosition.y + 300f, leftPivat.transform.localPosition.z);
+			gearBtn.transform.localPosition = new Vector3(leftPivat.localPosition.x + 150f, leftPivat.localPosition.y + 300f, leftPivat.localPosition.z);
 		} else {
-			gearBtn.transform.localPosition = new Vector3(rightPivat.transform.localPosition.x - 10f, rightPivat.transform.localPosition.y + 600f, rightPivat.transform.localPosition.z);
+			gearBtn.transform.localPosition = new Vector3(rightPivat.localPosition.x - 10f, rightPivat.localPosition.y + 600f, rightPivat.localPosition.z);
 		}
 		GameConstant.winner = false;
 		GameConstant.wl1 = false;
@@ -194,14 +194,14 @@ public class VehicleUI : MonoBehaviour
 		firstCam = GameObject.Find(currentvehicle.name + "/backCam");
 		secondCam = GameObject.Find(currentvehicle.name + "/frontCam");
 		secondCam.SetActive(false);
-		vhCtr = currentvehicle.gameObject.GetComponent<VehicleController>();
+		vhCtr = currentvehicle.GetComponent<VehicleController>();
 		
 		// Level 1 gets 300 seconds and level 9 gets 220. timeIEnum decrements before it shows the
 		// value, so the first value shown is 299.
 		baseTime -= (GameConstant.levelNo - 1) * 10;
 		// levelNo is 1-based here, so obsArr needs one entry for each level.
 		obsArr[GameConstant.levelNo - 1].SetActive(true);
-		GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].gameObject.name + "/GetCoal");
+		GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/GetCoal");
 		lvlTxt.text = "Level  " + GameConstant.levelNo;
 		StartCoroutine("timeIEnum");
 
@@ -217,8 +217,8 @@ public class VehicleUI : MonoBehaviour
 	/// </summary>
 	private void OnBtnClick(GameObject obj)
 	{
-		Debug.Log(obj.gameObject.name);
-		switch(obj.gameObject.name) {
+		Debug.Log(obj.name);
+		switch(obj.name) {
 		case "moregame":
 			Application.OpenURL("https://play.google.com/store/apps/developer?id=Sample+Studio");
 			break;
@@ -330,7 +330,7 @@ public class VehicleUI : MonoBehaviour
 			GameConstant.cl4 = false;
 			getCoal = true;
 			StartCoroutine("startCoalFalling");
-			GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].gameObject.name + "/park");
+			GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/park");
 			arrowObj.currentPark(gameObject);
 		}
 		// winSt makes the win handling run once, even though winner stays true.
@@ -386,7 +386,7 @@ public class VehicleUI : MonoBehaviour
 				soundAcc.GetComponent<AudioSource>().enabled=false;
 				breaksnd.GetComponent<AudioSource>().enabled=false;
 				engineSnd.GetComponent<AudioSource>().enabled=false;
-				timeOutSnd.GetComponent<AudioSource>().audio.Play();
+				timeOutSnd.GetComponent<AudioSource>().Play();
 				currentvehicle.GetComponent<Rigidbody>().isKinematic = true;
 				GameConstant.gameFinish = true;
 				GameConstant.finishType = 3;

@@ -20,7 +20,7 @@ public class rotateSteer : MonoBehaviour
 	private void Start()
 	{
 		// The centre is computed once. If the widget or the camera moves afterwards, it is stale.
-		this.wheelCenter = this.camera.WorldToScreenPoint(base.gameObject.transform.position);
+		this.wheelCenter = this.camera.WorldToScreenPoint(base.transform.position);
 	}
 
 	private void Update()

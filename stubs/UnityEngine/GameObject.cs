@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; }
-		public GameObject gameObject => this;
 		public bool activeSelf { get; private set; } = true;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -73,7 +72,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public string name => gameObject.name;
-		public AudioSource audio => GetComponent<AudioSource>();
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
