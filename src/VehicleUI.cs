@@ -88,43 +88,41 @@ public class VehicleUI : MonoBehaviour
 	/// </summary>
 	private void postStarData(int remTime)
 	{
-		string text = string.Empty;
 		// With nothing stored, the nine slots stay null and concatenate as empty. Level 2 then
 		// writes "|2|||||||".
-		string[] array = new string[9];
-		text = PlayerPrefs.GetString("starData");
-		if (text != string.Empty) {
-			char[] separator = "|".ToCharArray();
-			array = text.Split(separator);
-			Debug.Log(array.Length);
+		string[] slots = new string[9];
+		string stored = PlayerPrefs.GetString("starData");
+		if (stored != string.Empty) {
+			slots = stored.Split('|');
+			Debug.Log(slots.Length);
 		}
-		// num / 3 is integer division. For level 4, num = 120 and num2 = 40, so up to 40 seconds
-		// gives "1", 41 to 80 gives "2" and above 80 gives "3".
-		int num = 150 - (GameConstant.levelNo - 1) * 10;
-		int num2 = Mathf.RoundToInt(num / 3);
-		string text2 = string.Empty;
-		if (num2 >= remTime) {
-			text2 = "1";
-		} else if (num2 * 2 >= remTime && num2 < remTime) {
-			text2 = "2";
-		} else if (num2 * 2 < remTime) {
-			text2 = "3";
+		// scale / 3 is integer division. For level 4, scale = 120 and band = 40, so up to 40
+		// seconds gives "1", 41 to 80 gives "2" and above 80 gives "3".
+		int scale = 150 - (GameConstant.levelNo - 1) * 10;
+		int band = scale / 3;
+		string stars = string.Empty;
+		if (band >= remTime) {
+			stars = "1";
+		} else if (band * 2 >= remTime && band < remTime) {
+			stars = "2";
+		} else if (band * 2 < remTime) {
+			stars = "3";
 		}
-		string text3 = string.Empty;
+		string result = string.Empty;
 		// The output has as many slots as the stored string. If it has fewer than levelNo slots,
 		// this level's rating is not written.
-		for (int i = 0; i < array.Length; i++) {
+		for (int i = 0; i < slots.Length; i++) {
 			if (i == GameConstant.levelNo - 1) {
-				text3 += text2;
+				result += stars;
 			} else {
-				text3 += array[i];
+				result += slots[i];
 			}
-			if (i < array.Length - 1) {
-				text3 += "|";
+			if (i < slots.Length - 1) {
+				result += "|";
 			}
 		}
-		Debug.Log("result" + text3);
-		PlayerPrefs.SetString("starData", text3);
+		Debug.Log("result" + result);
+		PlayerPrefs.SetString("starData", result);
 	}
 
 	private void Start()
@@ -201,13 +199,13 @@ public class VehicleUI : MonoBehaviour
 		baseTime -= (GameConstant.levelNo - 1) * 10;
 		// levelNo is 1-based here, so obsArr needs one entry for each level.
 		obsArr[GameConstant.levelNo - 1].SetActive(true);
-		GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/GetCoal");
+		GameObject pickup = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/GetCoal");
 		lvlTxt.text = "Level  " + GameConstant.levelNo;
 		StartCoroutine("timeIEnum");
 
 		// The arrow points at the pickup first. LateUpdate moves it to "park" once currentObj
 		// becomes 1.
-		arrowObj.currentPark(gameObject);
+		arrowObj.currentPark(pickup);
 
 	}
 
@@ -330,8 +328,8 @@ public class VehicleUI : MonoBehaviour
 			GameConstant.cl4 = false;
 			getCoal = true;
 			StartCoroutine("startCoalFalling");
-			GameObject gameObject = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/park");
-			arrowObj.currentPark(gameObject);
+			GameObject park = GameObject.Find(obsArr[GameConstant.levelNo - 1].name + "/park");
+			arrowObj.currentPark(park);
 		}
 		// winSt makes the win handling run once, even though winner stays true.
 		if (GameConstant.winner && !winSt) {

@@ -49,14 +49,14 @@ public class rotateSteer : MonoBehaviour
 
 	private void doSteeringCalculations()
 	{
-		float num = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastTouchPosition.x - this.wheelCenter.x, UICamera.lastTouchPosition.y - this.wheelCenter.y, 0f));
+		float touchAngle = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastTouchPosition.x - this.wheelCenter.x, UICamera.lastTouchPosition.y - this.wheelCenter.y, 0f));
 		// Vector2.Angle is unsigned (0 to 180), so the side of the centre picks the sign. Touches
 		// within 5 pixels are ignored because the angle swings sharply there.
 		if (Vector2.Distance(new Vector2(UICamera.lastTouchPosition.x, UICamera.lastTouchPosition.y), new Vector2(this.wheelCenter.x, this.wheelCenter.y)) > 5f) {
 			if (UICamera.lastTouchPosition.x > this.wheelCenter.x) {
-				this.wheelAngle -= num - this.wheelOldAngle;
+				this.wheelAngle -= touchAngle - this.wheelOldAngle;
 			} else {
-				this.wheelAngle += num - this.wheelOldAngle;
+				this.wheelAngle += touchAngle - this.wheelOldAngle;
 			}
 		}
 		if (this.wheelAngle > this.wheelAngleMax) {
@@ -64,7 +64,7 @@ public class rotateSteer : MonoBehaviour
 		} else if (this.wheelAngle < -this.wheelAngleMax) {
 			this.wheelAngle = -this.wheelAngleMax;
 		}
-		this.wheelOldAngle = num;
+		this.wheelOldAngle = touchAngle;
 		this.log("Wheel Angle: " + this.wheelAngle);
 	}
 
@@ -88,15 +88,15 @@ public class rotateSteer : MonoBehaviour
 			this.doSteeringWidgetRotation();
 			// 1000 degrees per second at 60 fps is about 16.7 degrees per frame. When one step
 			// would pass zero, the angle snaps to zero.
-			float num = this.speedRotateBack * Time.deltaTime;
-			if (Mathf.Abs(num) > Mathf.Abs(this.wheelAngle)) {
+			float step = this.speedRotateBack * Time.deltaTime;
+			if (Mathf.Abs(step) > Mathf.Abs(this.wheelAngle)) {
 				this.wheelAngle = 0f;
 				return;
 			}
 			if (this.wheelAngle > 0f) {
-				this.wheelAngle -= num;
+				this.wheelAngle -= step;
 			} else {
-				this.wheelAngle += num;
+				this.wheelAngle += step;
 			}
 			this.vhCont.updateSteerWheel(this.wheelAngleScaledToOne);
 			return;
